@@ -1,0 +1,213 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+
+namespace RichTextEditor
+{
+    /// <summary>
+    /// Extends the RichTextBox control to allow formatting when SelectionChanged
+    /// </summary>
+    public partial class RichTextEditor : RichTextBox, INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Bindable IsBoldSelected Formatting Option State Checked
+        /// </summary>
+        private bool _isBoldSelected = false;
+
+        /// <summary>
+        /// Bindable IsItalic Formatting Option State Checked
+        /// </summary>
+        private bool _isItalicSelected = false;
+
+        /// <summary>
+        /// Bindable IsUnderlined Formatting Option State Checked
+        /// </summary>
+        private bool _isUnderlinedSelected = false;
+
+        /// <summary>
+        /// Used to determine whether to apply focus to the 
+        /// -object or not after IsBoldSelected, IsItalicSelected or IsUnderlinedSelected have been executed.
+        /// </summary>
+        public bool GetsFocusAfterFormattingChange { get; set; }
+
+        /// <summary>
+        /// Bindable Selected Font Colour Hex Value
+        /// </summary>
+        private string _fontColourSelectedHexString;
+
+        /// <summary>
+        /// Bindable Selected Font Size
+        /// </summary>
+        private double _fontSizeSelected;
+
+        /// <summary>
+        /// Bindable Selected Font Family
+        /// </summary>
+        private FontFamily _fontFamilySelected;
+
+        /// <summary>
+        /// Class constructor override
+        /// </summary>
+        public RichTextEditor()
+        {
+            // Makes the control use the default RichTextBox template; without this, Silverlight
+            // looks for a default style keyed to RichTextEditor and the control renders with no
+            // template.
+            this.DefaultStyleKey = typeof(RichTextBox);
+            this.SelectionChanged += new RoutedEventHandler(RichTextEditor_SelectionChanged);
+            // Focus is returned to the editor by default after every formatting setter; set false
+            // to leave focus where the caller put it.
+            this.GetsFocusAfterFormattingChange = true;
+        }
+
+        /// <summary>
+        /// Bindable IsBoldSelected Property
+        /// </summary>
+        public bool IsBoldSelected
+        {
+            get { return this._isBoldSelected; }
+            set
+            {
+                // Bold is applied only when setting true and the selection starts inside a Run,
+                // compared by full type name, so subclasses of Run do not match. In every other
+                // case, including true with a non-Run start, the weight is set to Normal, yet the
+                // stored flag still takes the value passed in.
+                if (value && this.Selection.Start.Parent.GetType().ToString() == "System.Windows.Documents.Run")
+                {
+                    this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontWeightProperty, FontWeights.Bold);
+                }
+                else
+                {
+                    this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontWeightProperty, FontWeights.Normal);
+                }
+
+                // The flag is stored after formatting is applied; no PropertyChanged is raised
+                // here.
+                this._isBoldSelected = value;
+
+                if (this.GetsFocusAfterFormattingChange)
+                    this.Focus();
+            }
+
+        }
+
+
+        /// <summary>
+        /// Bindable IsItalicSelected Property
+        /// </summary>
+        public bool IsItalicSelected
+        {
+            get { return this._isItalicSelected; }
+            set
+            {
+                // Same Run rule as bold: any other start element gets Normal style.
+                if (value && this.Selection.Start.Parent.GetType().ToString() == "System.Windows.Documents.Run")
+                    this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontStyleProperty, FontStyles.Italic);
+                else
+                    this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontStyleProperty, FontStyles.Normal);
+
+
+                this._isItalicSelected = value;
+
+                if (this.GetsFocusAfterFormattingChange)
+                    this.Focus();
+            }
+
+        }
+
+
+        /// <summary>
+        /// Bindable IsUnderlinedSelected Property
+        /// </summary>
+        public bool IsUnderlinedSelected
+        {
+            get { return this._isUnderlinedSelected; }
+            set
+            {
+                // Same Run rule as bold; otherwise decorations are removed.
+                if (value && this.Selection.Start.Parent.GetType().ToString() == "System.Windows.Documents.Run")
+                    this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.TextDecorationsProperty, TextDecorations.Underline);
+                else
+                    this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.TextDecorationsProperty, null);
+
+
+                this._isUnderlinedSelected = value;
+
+                if (this.GetsFocusAfterFormattingChange)
+                    this.Focus();
+            }
+        }
+
+        /// <summary>
+        /// Bindable FontColourSelectedHexString Property
+        /// </summary>
+        public string FontColourSelectedHexString
+        {
+            get { return this._fontColourSelectedHexString; }
+            set
+            {
+                // The string is passed to ApplyPropertyValue unchanged; no conversion to a Brush
+                // happens here.
+                this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.ForegroundProperty, value);
+                this._fontColourSelectedHexString = value;
+
+                if (this.GetsFocusAfterFormattingChange)
+                    this.Focus();
+            }
+        }
+
+
+        /// <summary>
+        /// Bindable FontSizeSelected Property
+        /// </summary>
+        public double FontSizeSelected
+        {
+            get { return this._fontSizeSelected; }
+            set
+            {
+                this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontSizeProperty, value);
+                this._fontSizeSelected = value;
+
+                if (this.GetsFocusAfterFormattingChange)
+                    this.Focus();
+            }
+        }
+
+
+        /// <summary>
+        /// Bindable FontFamilySelected Property
+        /// </summary>
+        public FontFamily FontFamilySelected
+        {
+            get { return this._fontFamilySelected; }
+            set
+            {
+                this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontFamilyProperty, value);
+                this._fontFamilySelected = value;
+
+                if (this.GetsFocusAfterFormattingChange)
+                    this.Focus();
+            }
+        }
+
+        /// <summary>
+        /// Raise the INotifyPropertyChanged event
+        /// </summary>
+        /// <param name="propertyName">The property name to raise the event for</param>
+        public void NotifyPropertyChanged(string propertyName)
+        {
+            // The event is null while nothing is subscribed, so raising it unchecked would throw.
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
+        /// Event that is called when a property value changes
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+    }
+}
