@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -60,6 +61,38 @@ namespace RichTextEditor
             // Focus is returned to the editor by default after every formatting setter; set false
             // to leave focus where the caller put it.
             this.GetsFocusAfterFormattingChange = true;
+        }
+
+        /// <summary>
+        /// Reads the formatting of the new selection into the bindable properties and raises
+        /// PropertyChanged for each, so bound toolbar toggles follow the text. A value that differs
+        /// across the selection (DependencyProperty.UnsetValue) reads as not set.
+        /// </summary>
+        /// <param name="sender">The editor</param>
+        /// <param name="e">The event arguments</param>
+        private void RichTextEditor_SelectionChanged(object sender, RoutedEventArgs e)
+        {
+            // The backing fields are written directly: the setters would reformat the text and move focus.
+            this._isBoldSelected = FontWeights.Bold.Equals(this.Selection.GetPropertyValue(System.Windows.Documents.Inline.FontWeightProperty));
+            this._isItalicSelected = FontStyles.Italic.Equals(this.Selection.GetPropertyValue(System.Windows.Documents.Inline.FontStyleProperty));
+
+            TextDecorationCollection decorations = this.Selection.GetPropertyValue(System.Windows.Documents.Inline.TextDecorationsProperty) as TextDecorationCollection;
+            this._isUnderlinedSelected = decorations != null && decorations.Any(d => d.Location == TextDecorationLocation.Underline);
+
+            SolidColorBrush brush = this.Selection.GetPropertyValue(System.Windows.Documents.Inline.ForegroundProperty) as SolidColorBrush;
+            this._fontColourSelectedHexString = brush != null ? brush.Color.ToString() : null;
+
+            object fontSize = this.Selection.GetPropertyValue(System.Windows.Documents.Inline.FontSizeProperty);
+            this._fontSizeSelected = fontSize is double ? (double)fontSize : 0;
+
+            this._fontFamilySelected = this.Selection.GetPropertyValue(System.Windows.Documents.Inline.FontFamilyProperty) as FontFamily;
+
+            this.NotifyPropertyChanged("IsBoldSelected");
+            this.NotifyPropertyChanged("IsItalicSelected");
+            this.NotifyPropertyChanged("IsUnderlinedSelected");
+            this.NotifyPropertyChanged("FontColourSelectedHexString");
+            this.NotifyPropertyChanged("FontSizeSelected");
+            this.NotifyPropertyChanged("FontFamilySelected");
         }
 
         /// <summary>
