@@ -103,11 +103,9 @@ namespace RichTextEditor
             get { return this._isBoldSelected; }
             set
             {
-                // Bold is applied only when setting true and the selection starts inside a Run,
-                // compared by full type name, so subclasses of Run do not match. In every other
-                // case, including true with a non-Run start, the weight is set to Normal, yet the
-                // stored flag still takes the value passed in.
-                if (value && this.Selection.Start.Parent.GetType().ToString() == "System.Windows.Documents.Run")
+                // Bold is applied when setting true wherever the selection starts (a Run, a paragraph
+                // boundary or an empty paragraph); false sets the weight to Normal.
+                if (value)
                 {
                     this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontWeightProperty, FontWeights.Bold);
                 }
@@ -135,8 +133,8 @@ namespace RichTextEditor
             get { return this._isItalicSelected; }
             set
             {
-                // Same Run rule as bold: any other start element gets Normal style.
-                if (value && this.Selection.Start.Parent.GetType().ToString() == "System.Windows.Documents.Run")
+                // Same rule as bold: false sets Normal style.
+                if (value)
                     this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontStyleProperty, FontStyles.Italic);
                 else
                     this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.FontStyleProperty, FontStyles.Normal);
@@ -159,8 +157,8 @@ namespace RichTextEditor
             get { return this._isUnderlinedSelected; }
             set
             {
-                // Same Run rule as bold; otherwise decorations are removed.
-                if (value && this.Selection.Start.Parent.GetType().ToString() == "System.Windows.Documents.Run")
+                // Same rule as bold: false removes decorations.
+                if (value)
                     this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.TextDecorationsProperty, TextDecorations.Underline);
                 else
                     this.Selection.ApplyPropertyValue(System.Windows.Documents.Inline.TextDecorationsProperty, null);
