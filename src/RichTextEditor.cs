@@ -29,7 +29,7 @@ namespace RichTextEditor
 
         /// <summary>
         /// Used to determine whether to apply focus to the 
-        /// -object or not after IsBoldSelected, IsItalicSelected or IsUnderlinedSelected have been executed.
+        /// editor or not after IsBoldSelected, IsItalicSelected or IsUnderlinedSelected have been executed.
         /// </summary>
         public bool GetsFocusAfterFormattingChange { get; set; }
 
